@@ -185,7 +185,7 @@ public class PlayerControllerScript : MonoBehaviour {
     }
 
     void Update() {
-    
+        scrollBackground();
     }
 
 

@@ -16,4 +16,17 @@ public class WorldTests {
         Assert.Contains(GameObject.FindGameObjectsWithTag("TerrainFloor"), t => t.transform.position.x > at.x + 5);
         Assert.True(int.Parse(Play.find<Text>("ScoreText").text) >= 40);
     }
+
+    [Fact]
+    public void BackgroundLayersScrollBySpeedTimesTime() {
+        Play.game();
+        BackgroundScrollScript[] layers = GameObject.Find("MovingBackground_Night").GetComponentsInChildren<BackgroundScrollScript>();
+        Play.run(0.1f);
+        float[] before = layers.Select(l => l.renderer.material.mainTextureOffset.x).ToArray();
+        Play.run(1);
+        for (int i = 0; i < layers.Length; i++) {
+            Assert.Equal(layers[i].speed, layers[i].renderer.material.mainTextureOffset.x - before[i], 3);
+        }
+        Assert.True(layers[2].renderer.material.mainTextureOffset.x > layers[1].renderer.material.mainTextureOffset.x);
+    }
 }
