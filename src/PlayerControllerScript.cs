@@ -238,6 +238,11 @@ public class PlayerControllerScript : MonoBehaviour {
             // Zeroing vertical speed first makes every jump reach the same height whether the body
             // was rising or falling.
             rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0);
+            //allow only one double jump
+            if (!grounded) {
+                doubleJump = true;
+            }
+
             //Second jump
             if (doubleJump) {
                 // The second jump is 80 weaker: 500 gives 420.
@@ -246,11 +251,6 @@ public class PlayerControllerScript : MonoBehaviour {
             //First jump
             else {
                 rigidbody2D.AddForce(new Vector2(0, jumpForce));
-            }
-
-            //allow only one double jump
-            if (!grounded) {
-                doubleJump = true;
             }
 
             AudioSource.PlayClipAtPoint(jumpSound, transform.position);
