@@ -129,9 +129,9 @@ public class DummyEnemyScript : MonoBehaviour {
 
     void death() {
 
-        // Item drops when the roll in 0..100 is at least the percentage, so 40 gives about a 60%
-        // item chance, not 40%; an empty onDeathItemDrop array throws here.
-        if ((equipableDropPercentage) <= Random.Range(0, 100 + 1)) {
+        // Item drops when the roll in 0..100 is at most the percentage, so 40 gives about a 40%
+        // item chance; an empty onDeathItemDrop array throws here.
+        if ((equipableDropPercentage) >= Random.Range(0, 100 + 1)) {
 
             // z of -0.17 places the drop in front of the level art.
             Instantiate(onDeathItemDrop[Random.Range(0, onDeathItemDrop.Length)], new Vector3(transform.position.x, transform.position.y, -0.17f), Quaternion.identity);

@@ -53,9 +53,8 @@ public class FlyerEnemyScript : MonoBehaviour {
 
     void death() {
 
-        // Item chance is the complement of equipableDropPercentage, so 40 gives about 60% item and
-        // 40% coin.
-        if ((equipableDropPercentage) <= Random.Range(0, 100 + 1)) {
+        // Item chance follows equipableDropPercentage, so 40 gives about 40% item and 60% coin.
+        if ((equipableDropPercentage) >= Random.Range(0, 100 + 1)) {
 
                         Instantiate(onDeathItemDrop[Random.Range(0, onDeathItemDrop.Length)], new Vector3(transform.position.x, transform.position.y, -0.17f), Quaternion.identity);
 

@@ -193,8 +193,8 @@ public class JumperEnemyScript : MonoBehaviour {
 
     void death() {
 
-        // Item chance is the complement of equipableDropPercentage, so 40 gives about 60% item.
-        if ((equipableDropPercentage) <= Random.Range(0, 100 + 1)) {
+        // Item chance follows equipableDropPercentage, so 40 gives about 40% item.
+        if ((equipableDropPercentage) >= Random.Range(0, 100 + 1)) {
 
                         Instantiate(onDeathItemDrop[Random.Range(0, onDeathItemDrop.Length)], new Vector3(transform.position.x, transform.position.y, -0.17f), Quaternion.identity);
 

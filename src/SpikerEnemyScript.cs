@@ -46,8 +46,8 @@ public class SpikerEnemyScript : MonoBehaviour {
 
     void death() {
 
-        // Roll at or above the percentage drops an item, so 40 gives about 60% item.
-        if ((equipableDropPercentage) <= Random.Range(0, 100 + 1)) {
+        // Roll at or below the percentage drops an item, so 40 gives about 40% item.
+        if ((equipableDropPercentage) >= Random.Range(0, 100 + 1)) {
 
             Instantiate(onDeathItemDrop[Random.Range(0, onDeathItemDrop.Length)], new Vector3(transform.position.x, transform.position.y, -0.17f), Quaternion.identity);
 
