@@ -10,8 +10,8 @@ public class DifficultyDisplayScript : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		dm = GameObject.Find("DifficultyManager").GetComponent<DifficultyManagerScript>();
-		// Read once, so the shown maximum is the step count minus one.
-		currentMaxLevel = dm.maxLevel()-1;
+		// Read once; the shown maximum is the step count, which level() reaches after the last step.
+		currentMaxLevel = dm.maxLevel();
 		text = GetComponent<Text>();
 	}
 	

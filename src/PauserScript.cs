@@ -34,7 +34,10 @@ public class PauserScript : MonoBehaviour
 
         if (Input.GetKeyUp(KeyCode.Escape)) {
 
-            // Time.timeScale is not restored, so leaving while paused keeps it at 0.
+            // Leaving while paused restores time, so the next game does not start frozen.
+            if (paused) {
+                Time.timeScale = prevTimeScale;
+            }
             Application.LoadLevel(0);
 
         }

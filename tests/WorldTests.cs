@@ -29,4 +29,95 @@ public class WorldTests {
         }
         Assert.True(layers[2].renderer.material.mainTextureOffset.x > layers[1].renderer.material.mainTextureOffset.x);
     }
+
+    [Fact]
+    public void EachTriggerLeavingTheSpawnerEmitsAColumnAndPlacesTheNextOneACellAhead() {
+        Play.game();
+        Object.Destroy(Play.runner);
+        Engine.frame(Play.frame);
+        Transform cam = GameObject.Find("Main Camera").transform;
+        float origin = Play.spawner.transform.position.x;
+        HashSet<int> triggers = new HashSet<int>(), columns = new HashSet<int>();
+        for (int i = 0; i < 600; i++) {
+            cam.position += new Vector3(0.1f, 0);
+            Engine.frame(Play.frame);
+            foreach (GameObject trigger in Play.named("SpawnerTrigger(Clone)")) {
+                triggers.Add((int)System.Math.Round((trigger.transform.position.x - origin) / Scenes.cell));
+            }
+            foreach (GameObject tile in GameObject.FindGameObjectsWithTag("TerrainFloor").Concat(GameObject.FindGameObjectsWithTag("Platform"))) {
+                Vector3 at = (tile.transform.position - new Vector3(origin, 0)) / Scenes.cell;
+                Assert.Equal(System.Math.Round(at.x), at.x, 3);
+                if (tile.tag == "TerrainFloor") {
+                    Assert.InRange(at.y, 0, 2);
+                }
+                if (at.x > 0.5f) {
+                    columns.Add((int)System.Math.Round(at.x));
+                }
+            }
+        }
+        Assert.True(triggers.Count > 90);
+        Assert.Equal(Enumerable.Range(triggers.Min(), triggers.Count), triggers.OrderBy(t => t));
+        Assert.InRange(columns.Max(), triggers.Max() - 2, triggers.Max() - 1);
+        Assert.True(columns.Count > 0.8f * triggers.Count);
+    }
+
+    [Fact]
+    public void CloudLetsTheRunnerRiseThroughAndTakesItsEdgeBackOnceItLeaves() {
+        Play.game();
+        Play.run(0.2f);
+        float x = Play.runner.transform.position.x;
+        EdgeCollider2D[] edges = Enumerable.Range(0, 4).Select(i => Play.spawn(Play.spawner.terrain[19], x + 0.6f + i * Scenes.cell, 2.5f).GetComponent<EdgeCollider2D>()).ToArray();
+        Play.press("Jump");
+        bool off = false;
+        float top = 0;
+        for (int i = 0; i < 40; i++) {
+            Engine.frame(Play.frame);
+            off |= edges.Any(e => !e.enabled);
+            top = System.Math.Max(top, Play.runner.transform.position.y);
+        }
+        Assert.True(off);
+        Assert.True(top > 3);
+        Assert.All(edges, e => Assert.True(e.enabled));
+    }
+
+    [Fact]
+    public void DestroyersRemoveWhatEntersThemWithItsParentAndSpawnerTriggersAlone() {
+        Play.game();
+        GameObject home = GameObject.Find("HomeSpawner");
+        GameObject coin = Play.spawn(Play.spawner.pickUps[1], -6, 2);
+        GameObject homeCopy = Play.spawn(home, 4, -3.5f);
+        GameObject trigger = Play.spawn(Play.spawner.spawnerTrigger, -4, 2);
+        GameObject coinKept = Play.spawn(Play.spawner.pickUps[1], -4, 6);
+        home.transform.position = new Vector3(-4, 4);
+        Play.run(0.05f);
+        Assert.False(coin);
+        Assert.False(homeCopy);
+        Assert.False(trigger);
+        Assert.False(home);
+        Assert.True(coinKept);
+    }
+
+    [Fact]
+    public void EachScoreStepSpeedsTheRunnerAndEveryEleventhRaisesTerrainDifficulty() {
+        Play.game();
+        PlayerControllerScript controller = Play.controller;
+        TerrainSpawnerScript terrain = Play.spawner;
+        Text level = Play.find<Text>("LevelText");
+        Play.run(0.05f);
+        Assert.Equal("0/20", level.text);
+        Play.find<ScoreHolderScript>("ScoreHolder").add(1000);
+        Recorder speed = Recorder.on(GameObject.Find("DifficultyManager"), () => controller.moveSpeed);
+        Play.run(0.5f);
+        Assert.Equal(5f, speed.values[9], 3);
+        Assert.Equal(5f, speed.values[10], 3);
+        Assert.Equal(5.1f, speed.values[11], 3);
+        Assert.Equal(5.9f, controller.moveSpeed, 3);
+        Assert.Equal(4, terrain.enemySpawnPercentage);
+        Assert.Equal("20/20", level.text);
+        for (int i = 0; i < 40; i++) {
+            terrain.increaseDifficulty();
+        }
+        Assert.Equal(new[] { 15, 30, 20, terrain.floorStayMin, terrain.platformStayMin },
+            new[] { terrain.enemySpawnPercentage, terrain.wholePercentage, terrain.healthSpawnPercentage, terrain.floorStayMax, terrain.platformStayMax });
+    }
 }
