@@ -92,7 +92,6 @@ namespace UnityEngine {
         /// </summary>
         public static void frame(float dt) {
             Input.nextFrame();
-            startNew();
             Time.advance(dt);
             while (Time.nextFixedStep()) {
                 startNew();
