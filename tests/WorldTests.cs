@@ -62,11 +62,11 @@ public class WorldTests {
     }
 
     [Fact]
-    public void CloudLetsTheRunnerRiseThroughAndTakesItsEdgeBackOnceItLeaves() {
+    public void CloudRowLetsTheRunnerRiseThroughAndTakesItsEdgesBackToStandOn() {
         Play.game();
-        Play.run(0.2f);
+        Play.run(0.3f);
         float x = Play.runner.transform.position.x;
-        EdgeCollider2D[] edges = Enumerable.Range(0, 4).Select(i => Play.spawn(Play.spawner.terrain[19], x + 0.6f + i * Scenes.cell, 2.5f).GetComponent<EdgeCollider2D>()).ToArray();
+        EdgeCollider2D[] edges = Enumerable.Range(0, 16).Select(i => Play.spawn(Play.spawner.terrain[19], x + 0.6f + i * Scenes.cell, 1.9f).GetComponent<EdgeCollider2D>()).ToArray();
         Play.press("Jump");
         bool off = false;
         float top = 0;
@@ -76,7 +76,10 @@ public class WorldTests {
             top = System.Math.Max(top, Play.runner.transform.position.y);
         }
         Assert.True(off);
-        Assert.True(top > 3);
+        Assert.True(top > 2.8f);
+        Play.run(1.3f);
+        Assert.Equal(2.65f, Play.runner.transform.position.y, 2);
+        Assert.Equal(0, Play.runner.GetComponent<Rigidbody2D>().velocity.y);
         Assert.All(edges, e => Assert.True(e.enabled));
     }
 

@@ -202,12 +202,21 @@ namespace UnityEngine {
             }
             HashSet<Contact> before = contacts;
             contacts = now;
+            // Enters and exits go first and stays after them, so a body that leaves through one of
+            // its colliders while another is still inside ends the step inside.
             foreach (Contact c in now) {
-                tell(c, before.Contains(c) ? "Stay" : "Enter");
+                if (!before.Contains(c)) {
+                    tell(c, "Enter");
+                }
             }
             foreach (Contact c in before) {
                 if (!now.Contains(c) && c.a.gameObject.live && c.b.gameObject.live && c.a.enabled && c.b.enabled) {
                     tell(c, "Exit");
+                }
+            }
+            foreach (Contact c in now) {
+                if (before.Contains(c)) {
+                    tell(c, "Stay");
                 }
             }
         }
