@@ -40,6 +40,7 @@ public class DummyEnemyScript : MonoBehaviour {
         // Flipping once at start makes the enemy walk in the opposite direction to its prefab's
         // facing.
         flip();
+        prevFloorX = transform.position;
 
     }
 

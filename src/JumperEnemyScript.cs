@@ -42,6 +42,7 @@ public class JumperEnemyScript : MonoBehaviour {
     void Start() {
 
         flip();
+        prevFloorX = transform.position;
 
     }
 

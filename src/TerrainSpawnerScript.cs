@@ -305,7 +305,7 @@ public class TerrainSpawnerScript : MonoBehaviour
         else
         {
             // Starts below platMaxYOffset so j + 2 stays inside the column.
-            for (int j = platMaxYOffset - 1; j > currentFloor; j--)
+            for (int j = platMaxYOffset - 1; j >= currentFloor; j--)
             {
                 if (vSpawnerLine[j] != TerrainType.EMPTY)
                 {
@@ -326,7 +326,7 @@ public class TerrainSpawnerScript : MonoBehaviour
     /// </summary>
     private int ennemyCanSpawn()
     {
-        for (int j = platMaxYOffset - 1; j > currentFloor; j--)
+        for (int j = platMaxYOffset - 1; j >= currentFloor; j--)
         {
             if (vSpawnerLine[j] != TerrainType.EMPTY)
             {

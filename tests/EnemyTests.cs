@@ -70,6 +70,8 @@ public class EnemyTests {
         GameObject dummy = Play.spawn(Play.spawner.ennemies[0], -22, 4.62f);
         Recorder x = Recorder.on(dummy, () => dummy.transform.position.x);
         Play.run(3);
+        // Spawned far from the origin, it still walks left first, against its prefab's facing.
+        Assert.True(x.values[3] < x.values[0]);
         Assert.InRange(x.values.Min(), -23.2f, -22.6f);
         Assert.InRange(x.values.Max(), -21.6f, -21.2f);
         Assert.Equal(4.62f, dummy.transform.position.y, 2);

@@ -62,6 +62,17 @@ public class WorldTests {
     }
 
     [Fact]
+    public void EnemiesSpawnOnTheFloorWhereNoPlatformIsAbove() {
+        Play.game();
+        Play.spawner.enemySpawnPercentage = 100;
+        Play.spawner.platPercentage = -1;
+        Play.run(1);
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        Assert.True(enemies.Length > 3, enemies.Length + " enemies");
+        Assert.All(enemies, e => Assert.InRange(e.transform.position.y, 0.3f, 3 * Scenes.cell));
+    }
+
+    [Fact]
     public void CloudRowLetsTheRunnerRiseThroughAndTakesItsEdgesBackToStandOn() {
         Play.game();
         Play.run(0.3f);
