@@ -62,6 +62,7 @@ public class DummyEnemyScript : MonoBehaviour {
             if (col.tag == "TerrainFloor" || col.tag == "Platform") {
 
                 flip();
+                break;
 
             }
 
@@ -118,6 +119,13 @@ public class DummyEnemyScript : MonoBehaviour {
     }
 
     public void takeDamage(int damage) {
+
+        // Already dead and gone at the end of the frame: later hits in the same frame drop nothing.
+        if (HP <= 0) {
+
+            return;
+
+        }
 
         HP -= damage;
         if (HP <= 0) {

@@ -42,6 +42,13 @@ public class FlyerEnemyScript : MonoBehaviour {
 
     public void takeDamage(int damage) {
 
+        // Already dead and gone at the end of the frame: later hits in the same frame drop nothing.
+        if (HP <= 0) {
+
+            return;
+
+        }
+
         HP -= damage;
         if (HP <= 0) {
 

@@ -255,9 +255,10 @@ public class PlayerControllerScript : MonoBehaviour {
 
             AudioSource.PlayClipAtPoint(jumpSound, transform.position);
 
-            //stop the slip if the player jump
+            //stop the slip if the player jump: handleSlip ends it on this step
             if (slipping) {
                 onSlipParticules.particleEmitter.emit = false;
+                slipCountdown = 0;
             }
         }
     }
@@ -400,6 +401,8 @@ public class PlayerControllerScript : MonoBehaviour {
 
         Instantiate(smokeCloud, new Vector3(transform.position.x, transform.position.y), Quaternion.identity);
         dead = true;
+        // A sky surf that is cut short leaves gravity off; the dead runner must fall.
+        rigidbody2D.gravityScale = 1;
 
         //bullet time
         Time.timeScale = 0.2f;

@@ -75,8 +75,8 @@ public class PlayerHealth : MonoBehaviour {
             hurtEffect();
         }
 
-        // This check is outside the guard, so every later call at zero health calls death again.
-        if (health <= 0) {
+        // Outside the guard, so a hit at zero health still ends the run, but only once.
+        if (health <= 0 && !playerControl.dead) {
             death();
         }
     }

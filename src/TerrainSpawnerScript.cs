@@ -686,7 +686,7 @@ public class TerrainSpawnerScript : MonoBehaviour
     private void dirtFill(TerrainType what)
     {
         int random = 0;
-        TerrainType changeDirt = TerrainType.DIRT_FILL_CENTER;
+        TerrainType changeDirt = what;
 
         if (what == TerrainType.DIRT_FILL_CENTER)
         {
