@@ -401,8 +401,11 @@ public class PlayerControllerScript : MonoBehaviour {
 
         Instantiate(smokeCloud, new Vector3(transform.position.x, transform.position.y), Quaternion.identity);
         dead = true;
-        // A sky surf that is cut short leaves gravity off; the dead runner must fall.
+        // A sky surf that is cut short leaves gravity off and the tilt on; the dead runner must fall.
         rigidbody2D.gravityScale = 1;
+        if (skySurf) {
+            transform.Rotate(new Vector3(0f, 0f, 40f));
+        }
 
         //bullet time
         Time.timeScale = 0.2f;
