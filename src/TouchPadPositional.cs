@@ -12,11 +12,10 @@ public class TouchPadPositional : TouchPad
 			// Offset from the pad centre, doubled: a finger half of sensitivityRelativeX right of
 			// centre gives x = 1 before sensitivity.
 			Vector2 joyPosition;
-			Vector2 joyVector = touch.position;
 							
 			//from 0 to 1
 			joyPosition = new Vector2( 
-				( joyVector.x - touchZoneRect.center.x ) / sensitivityRelativeX, 
+				( touch.position.x - touchZoneRect.center.x ) / sensitivityRelativeX, 
 				( touch.position.y - touchZoneRect.center.y ) / sensitivityRelativeY ) * 2;
 
 			// Eases toward the target, and clamping keeps each axis within -1..1.

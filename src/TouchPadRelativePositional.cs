@@ -15,11 +15,10 @@ public class TouchPadRelativePositional : TouchPad
 			touchStart = touch.position;
 
 		Vector2 joyPosition;
-		Vector2 joyVector = touch.position;
         			
 		//from 0 to 1
 		joyPosition = new Vector2( 
-			( joyVector.x - touchStart.x ) / sensitivityRelativeX, 
+			( touch.position.x - touchStart.x ) / sensitivityRelativeX, 
 			( touch.position.y - touchStart.y ) / sensitivityRelativeY );
 
 		// A drag of half sensitivityRelativeX from the origin reaches 1 before sensitivity and

@@ -42,19 +42,16 @@ public class TouchPadSwipe : TouchPad
 		{
 			if ( useX )
 			{
-				float xPos = ( touchDelta.x * sensitivity );
-				position.x = xPos;
+				position.x = touchDelta.x * sensitivity;
 			}
 
 			if ( useY )
 			{
-				float yPos = ( touchDelta.y * sensitivity );
-				position.y = yPos;
+				position.y = touchDelta.y * sensitivity;
 			}
 		}
 
 		// Next frame then measures only its own movement.
-		lastTouchPos = touch.position;
 		lastTouchPos = touch.position;
 
 		//Check touch is canceled
