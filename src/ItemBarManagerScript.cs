@@ -30,9 +30,9 @@ public class ItemBarManagerScript : MonoBehaviour {
 
     public void onUIBodyItemUnequip() {
 
-        // Index 2 is the "no item" sprite for bodies, index 4 for heads and 2 for attacks; arrays
-        // must hold them.
-        bodyImg.sprite = bodyItems[2];
+        // The EMPTY entry is the "no item" sprite for bodies, heads and attacks; arrays must hold
+        // it.
+        bodyImg.sprite = bodyItems[(int) PlayerControllerScript.BodyItems.EMPTY];
 
     }
 
@@ -44,7 +44,7 @@ public class ItemBarManagerScript : MonoBehaviour {
 
     public void onUIHeadItemUnequip() {
 
-        headImg.sprite = headItems[4];
+        headImg.sprite = headItems[(int) PlayerControllerScript.HeadItems.EMPTY];
 
     }
 
@@ -56,7 +56,7 @@ public class ItemBarManagerScript : MonoBehaviour {
 
     public void onUIAttackUnequip() {
 
-        attackImg.sprite = attackTypes[2];
+        attackImg.sprite = attackTypes[(int) PlayerControllerScript.AttackType.EMPTY];
 
     }
 
