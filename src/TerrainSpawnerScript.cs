@@ -217,8 +217,7 @@ public class TerrainSpawnerScript : MonoBehaviour
         {
             if (vSpawnerLine[i] != TerrainType.EMPTY)
             {
-                Vector3 temp_vec = new Vector3(prevBlockPosition.x, i * cellSize);
-                Instantiate(terrain[(int)vSpawnerLine[i]], temp_vec, Quaternion.identity);
+                Instantiate(terrain[(int)vSpawnerLine[i]], new Vector3(prevBlockPosition.x, i * cellSize), Quaternion.identity);
             }
         }
 
@@ -247,9 +246,7 @@ public class TerrainSpawnerScript : MonoBehaviour
     //Generate ennemies from above floor or platforms
     private void ennemiesGen()
     {
-        int yEnnemy = 0;
-
-        yEnnemy = ennemyCanSpawn();
+        int yEnnemy = ennemyCanSpawn();
 
         // Roll from 0 to 100 inclusive, so a percentage of 3 gives about 3 in 101 chances.
         if (yEnnemy > 0 && enemySpawnPercentage >= Random.Range(0, 101))
@@ -502,7 +499,7 @@ public class TerrainSpawnerScript : MonoBehaviour
         }
 
         //Check if cloud
-        if ((int)grid[y, spawnOffsetX] <= (int)TerrainType.CLOUD_LEFT_2 && (int)grid[y, spawnOffsetX] >= (int)TerrainType.CLOUD_RIGHT)
+        if (grid[y, spawnOffsetX] <= TerrainType.CLOUD_LEFT_2 && grid[y, spawnOffsetX] >= TerrainType.CLOUD_RIGHT)
         {
             if (accuPlatformStay[y] > currentPlatformStay[y])
             {
