@@ -261,7 +261,7 @@ public class TerrainSpawnerScript : MonoBehaviour
             {
                 //Check if we should spawn our ennemy, else return
                 yEnnemy = ennemySpikerCanSpawn();
-                if( canSpawnSkiper(yEnnemy))
+                if( canSpawnSpiker(yEnnemy))
                     Instantiate(ennemies[currEnnemy], new Vector3(prevBlockPosition.x + 0.42f, yEnnemy * cellSize + 0.42f, -0.1f), Quaternion.identity);
                 
             }
@@ -274,7 +274,7 @@ public class TerrainSpawnerScript : MonoBehaviour
     /// Spikers are only placed on a flat piece: the tile directly under y must be floor or platform
     /// centre.
     /// </summary>
-    private bool canSpawnSkiper( int y)
+    private bool canSpawnSpiker( int y)
     {
         if (vSpawnerLine[y - 1] == TerrainType.PLATFORM_GRASS_CENTER || vSpawnerLine[y - 1] == TerrainType.FLOOR_CENTER)
             return true;
